@@ -587,7 +587,7 @@ namespace WFcompressPal
         {
             Stream fOut = File.Open(Name, FileMode.Create);
             long Pos = 0;
-            fOut.Write(ByteNew, 0, nCode);
+            fOut.Write(ByteNew, 0, nCode + 4);
             Pos = fOut.Length;
             fOut.Close();
 
