@@ -586,9 +586,7 @@ namespace WFcompressPal
         public void WriteCode(string Name, int nCode)
         {
             Stream fOut = File.Open(Name, FileMode.Create);
-            long Pos = 0;
             fOut.Write(ByteNew, 0, nCode + 4);
-            Pos = fOut.Length;
             fOut.Close();
 
         }
