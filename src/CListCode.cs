@@ -378,9 +378,7 @@ namespace WFcompressPal
                                 for (i = 0; i < nn; i++)
                                 {
                                     Image.Grid[nn * (Pos + width * y) + (2 - i)] = (byte)((Palette[Line1[k].Ind1] >> (8 * i)) & 0xff);
-                                    n = Line1[k].Ind0;
-                                    byte color = (byte)((Palette[n] >> (8 * i)) & 0xff);
-                                    Image.Grid[nn * (Pos + width * (y - 1)) + (2 - i)] = color;
+                                    Image.Grid[nn * (Pos + width * (y - 1)) + (2 - i)] = (byte)((Palette[Line1[k].Ind0] >> (8 * i)) & 0xff);
                                 }
                                 Mask.Grid[(Pos + width * (y - 1))]
 							    = Mask.Grid[(Pos + width * y)] = (byte)Val;
