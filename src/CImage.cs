@@ -24,7 +24,7 @@ namespace WFcompressPal
         // Gives each pixel that Mask leaves 0 the colour of a marked 4-neighbour and marks it, until all are set
         public void FillFromMask(CImage Mask)
         {
-            int nn = N_Bits / 8;
+            int bytesPerPixel = N_Bits / 8;
             Queue<int> Q = new Queue<int>();
             for (int i = 0; i < width * height; i++)
                 if (Mask.Grid[i] != 0)
@@ -37,7 +37,7 @@ namespace WFcompressPal
                 foreach (int j in Near)
                     if (j >= 0 && j < width * height && Mask.Grid[j] == 0)
                     {
-                        Array.Copy(Grid, nn * i, Grid, nn * j, nn);
+                        Array.Copy(Grid, bytesPerPixel * i, Grid, bytesPerPixel * j, bytesPerPixel);
                         Mask.Grid[j] = Mask.Grid[i];
                         Q.Enqueue(j);
                     }

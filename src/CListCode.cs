@@ -312,11 +312,11 @@ namespace WFcompressPal
         {
             int i, k, j, n;
             int Val = 250;
-            int nn;
+            int bytesPerPixel;
             if (nBits == 24)
-                nn = 3;
+                bytesPerPixel = 3;
             else
-                nn = 1;
+                bytesPerPixel = 1;
             for (j = 0; j < width * height * nBits / 8; j++)
                 Image.Grid[j] = 0;
             for (j = 0; j < width * height; j++)
@@ -324,14 +324,14 @@ namespace WFcompressPal
 
             if (nBits == 24)
             {
-                for (i = 0; i < nn; i++)
+                for (i = 0; i < bytesPerPixel; i++)
                     Image.Grid[i] = (byte)((Palette[Corner[0]] >> (8 * (2 - i))) & 0xff);	// 0,0
-                for (i = 0; i < nn; i++)
-                    Image.Grid[nn * (width - 1) + i] = (byte)((Palette[Corner[1]] >> (8 * (2 - i))) & 0xff); // width-1,0
-                for (i = 0; i < nn; i++)
-                    Image.Grid[nn * width * height - nn + i] = (byte)((Palette[Corner[2]] >> (8 * (2 - i))) & 0xff);    // width-1,height-1
-                for (i = 0; i < nn; i++)
-                    Image.Grid[nn * width * (height - 1) + i] = (byte)((Palette[Corner[3]] >> (8 * (2 - i))) & 0xff);	// 0, height-1
+                for (i = 0; i < bytesPerPixel; i++)
+                    Image.Grid[bytesPerPixel * (width - 1) + i] = (byte)((Palette[Corner[1]] >> (8 * (2 - i))) & 0xff); // width-1,0
+                for (i = 0; i < bytesPerPixel; i++)
+                    Image.Grid[bytesPerPixel * width * height - bytesPerPixel + i] = (byte)((Palette[Corner[2]] >> (8 * (2 - i))) & 0xff);    // width-1,height-1
+                for (i = 0; i < bytesPerPixel; i++)
+                    Image.Grid[bytesPerPixel * width * (height - 1) + i] = (byte)((Palette[Corner[3]] >> (8 * (2 - i))) & 0xff);	// 0, height-1
 
             }
             else
@@ -348,7 +348,7 @@ namespace WFcompressPal
             int nn2, nn1, nn3;
             int Pos;
             int T;
-            int nn4;
+            int iByte;
             int dd;
             int nc, ic, px, py;
             int[] S = new int[] { 0, 2, 4, 6 };
@@ -375,10 +375,10 @@ namespace WFcompressPal
                         {
                             if (y > 0)
                             {
-                                for (i = 0; i < nn; i++)
+                                for (i = 0; i < bytesPerPixel; i++)
                                 {
-                                    Image.Grid[nn * (Pos + width * y) + (2 - i)] = (byte)((Palette[Line1[k].Ind1] >> (8 * i)) & 0xff);
-                                    Image.Grid[nn * (Pos + width * (y - 1)) + (2 - i)] = (byte)((Palette[Line1[k].Ind0] >> (8 * i)) & 0xff);
+                                    Image.Grid[bytesPerPixel * (Pos + width * y) + (2 - i)] = (byte)((Palette[Line1[k].Ind1] >> (8 * i)) & 0xff);
+                                    Image.Grid[bytesPerPixel * (Pos + width * (y - 1)) + (2 - i)] = (byte)((Palette[Line1[k].Ind0] >> (8 * i)) & 0xff);
                                 }
                                 Mask.Grid[(Pos + width * (y - 1))]
 							    = Mask.Grid[(Pos + width * y)] = (byte)Val;
@@ -395,10 +395,10 @@ namespace WFcompressPal
                     case 1:
                         if (nBits == 24)
                         {
-                            for (i = 0; i < nn; i++)
+                            for (i = 0; i < bytesPerPixel; i++)
                             {
-                                Image.Grid[nn * (Pos + width * y) + (2 - i)] = (byte)((Palette[Line1[k].Ind0] >> (8 * i)) & 0xff);
-                                Image.Grid[nn * (Pos - 1 + width * y) + (2 - i)] = (byte)((Palette[Line1[k].Ind1] >> (8 * i)) & 0xff);
+                                Image.Grid[bytesPerPixel * (Pos + width * y) + (2 - i)] = (byte)((Palette[Line1[k].Ind0] >> (8 * i)) & 0xff);
+                                Image.Grid[bytesPerPixel * (Pos - 1 + width * y) + (2 - i)] = (byte)((Palette[Line1[k].Ind1] >> (8 * i)) & 0xff);
                             }
                         }
                         else
@@ -411,10 +411,10 @@ namespace WFcompressPal
                     case 2:
                         if (nBits == 24)
                         {
-                            for (i = 0; i < nn; i++)
+                            for (i = 0; i < bytesPerPixel; i++)
                             {
-                                Image.Grid[nn * (Pos - 1 + width * y) + (2 - i)] = (byte)((Palette[Line1[k].Ind0] >> (8 * i)) & 0xff);
-                                Image.Grid[nn * (Pos - 1 + width * (y - 1)) + (2 - i)] = (byte)((Palette[Line1[k].Ind1] >> (8 * i)) & 0xff);
+                                Image.Grid[bytesPerPixel * (Pos - 1 + width * y) + (2 - i)] = (byte)((Palette[Line1[k].Ind0] >> (8 * i)) & 0xff);
+                                Image.Grid[bytesPerPixel * (Pos - 1 + width * (y - 1)) + (2 - i)] = (byte)((Palette[Line1[k].Ind1] >> (8 * i)) & 0xff);
                             }
                         }
                         else
@@ -428,10 +428,10 @@ namespace WFcompressPal
                     case 3:
                         if (nBits == 24)
                         {
-                            for (i = 0; i < nn; i++)
+                            for (i = 0; i < bytesPerPixel; i++)
                             {
-                                Image.Grid[nn * (Pos + width * (y - 1)) + (2 - i)] = (byte)((Palette[Line1[k].Ind1] >> (8 * i)) & 0xff);
-                                Image.Grid[nn * (Pos - 1 + width * (y - 1)) + (2 - i)] = (byte)((Palette[Line1[k].Ind0] >> (8 * i)) & 0xff);
+                                Image.Grid[bytesPerPixel * (Pos + width * (y - 1)) + (2 - i)] = (byte)((Palette[Line1[k].Ind1] >> (8 * i)) & 0xff);
+                                Image.Grid[bytesPerPixel * (Pos - 1 + width * (y - 1)) + (2 - i)] = (byte)((Palette[Line1[k].Ind0] >> (8 * i)) & 0xff);
                             }
                         }
                         else
@@ -470,7 +470,7 @@ namespace WFcompressPal
                 j = Line[k].EndByte;
                 T = Line[k].x;
                 dd = Line[k].y;
-                nn4 = i;
+                iByte = i;
                 nn1 = 0;
                 p = new iVect2(0, 0);
                 p1 = p;
@@ -486,7 +486,7 @@ namespace WFcompressPal
 
                 if (nBits == 24)
                 {
-                    for (i = 0; i < nn; i++)
+                    for (i = 0; i < bytesPerPixel; i++)
                     {
                         cC2[2 - i] = (byte)((Palette[Line[k].Ind0] >> (8 * i)) & 0xff);
                         cC3[2 - i] = (byte)((Palette[Line[k].Ind1] >> (8 * i)) & 0xff);
@@ -508,7 +508,7 @@ namespace WFcompressPal
                 nc = Line[k].nCrack;
                 for (ic = 0; ic < nc; ic++)
                 {
-                    n = (Byte[nn4] & (3 << S[nn1]))
+                    n = (Byte[iByte] & (3 << S[nn1]))
 					>> S[nn1];
                     switch (n)
                     {
@@ -529,7 +529,7 @@ namespace WFcompressPal
                             p2 = p3 + Step[2] + Step[3];
                             break;
                     }
-                    for (i = 0; i < nn; i++)
+                    for (i = 0; i < bytesPerPixel; i++)
                     {
                         cC0[i] = (byte)((cC4[i] * ic + cC2[i] * (nc - ic - 1)) / (nc - 1));
                         cC1[i] = (byte)((cC5[i] * ic + cC3[i] * (nc - ic - 1)) / (nc - 1));
@@ -539,16 +539,16 @@ namespace WFcompressPal
                     py = p1.Y;
                     if ((px + width * py) < width * height && (px + width * py) >= 0)
                     {
-                        for (dd = 0; dd < nn; dd++)
-                            Image.Grid[dd + nn * px + nn * width * py] = cC1[dd];
+                        for (dd = 0; dd < bytesPerPixel; dd++)
+                            Image.Grid[dd + bytesPerPixel * px + bytesPerPixel * width * py] = cC1[dd];
                         Mask.Grid[(px + width * py)] = (byte)Val;
                     }
                     px = p2.X;
                     py = p2.Y;
                     if ((px + width * py) < width * height && (px + width * py) >= 0)
                     {
-                        for (dd = 0; dd < nn; dd++)
-                            Image.Grid[dd + nn * px + nn * width * py] = cC0[dd];
+                        for (dd = 0; dd < bytesPerPixel; dd++)
+                            Image.Grid[dd + bytesPerPixel * px + bytesPerPixel * width * py] = cC0[dd];
                         Mask.Grid[(px + width * py)] = (byte)Val;
                     }
 
@@ -559,20 +559,20 @@ namespace WFcompressPal
                     if (nn1 == 4)
                     {
                         nn1 = 0;
-                        nn4++;
+                        iByte++;
                     }
                 }
                 nn3 = 0;
                 if (p3.X > 0 && p3.Y > 0 && p3.X < width && p3.Y < height)
                 {
-                    if (Image.Grid[nn * (p3.X + width * p3.Y)] == 0)
-                        nn3++;	// nn * (x+width*y)
-                    if (Image.Grid[nn * (p3.X - 1 + width * p3.Y)] == 0)
-                        nn3++;	// nn * (x-1+width*y)
-                    if (Image.Grid[nn * (p3.X - 1 + width * (p3.Y - 1))] == 0)
-                        nn3++;	// nn * (x-1+width*(y-1))
-                    if (Image.Grid[nn * (p3.X + width * (p3.Y - 1))] == 0)
-                        nn3++;	// nn * (x+width*(y-1))
+                    if (Image.Grid[bytesPerPixel * (p3.X + width * p3.Y)] == 0)
+                        nn3++;	// bytesPerPixel * (x+width*y)
+                    if (Image.Grid[bytesPerPixel * (p3.X - 1 + width * p3.Y)] == 0)
+                        nn3++;	// bytesPerPixel * (x-1+width*y)
+                    if (Image.Grid[bytesPerPixel * (p3.X - 1 + width * (p3.Y - 1))] == 0)
+                        nn3++;	// bytesPerPixel * (x-1+width*(y-1))
+                    if (Image.Grid[bytesPerPixel * (p3.X + width * (p3.Y - 1))] == 0)
+                        nn3++;	// bytesPerPixel * (x+width*(y-1))
                     if (nn3 == 2)
                         Side++;
                 }
