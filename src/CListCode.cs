@@ -88,9 +88,6 @@ namespace WFcompressPal
             Step[3].X = 0;
             Step[3].Y = -1;
         }
-        ~CListCode()
-        {
-        }
 
         public int Transform(int nx, int ny, int nbits, int[] Palet, CImage Image, CListLines L, Form1 fm1)
         {
