@@ -164,8 +164,6 @@ namespace WFcompressPal
             len += nByte;
 
             ByteNew = new byte[len + 4];
-            for (j = 0; j < len + 4; j++)
-                ByteNew[j] = 0;
 
             int Posi = 0;
 
@@ -465,8 +463,6 @@ namespace WFcompressPal
                 else
                     i = Line[k - 1].EndByte + 1;
                 j = Line[k].EndByte;
-                T = Line[k].x;
-                dd = Line[k].y;
                 iByte = i;
                 nn1 = 0;
                 p = new iVect2(0, 0);
